@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class Background : MonoBehaviour
+{
+    public float speedMovement = 2f;
+    public float repetition = 5f;
+    private Vector3 startPos;
+    private float restartPos;
+    // Start is called before the first frame update
+    void Start()
+    {
+        startPos = transform.position;
+        restartPos = GetComponent<BoxCollider2D>().size.y;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Vector3 down = new Vector3(0, -1, 0);
+        transform.Translate(down * speedMovement * Time.deltaTime);
+
+        // Wraps back to the start once it has moved past the collider height scaled by repetition;
+        // the scaling applies to the whole difference, so the start y matters.
+        if (transform.position.y  < (startPos.y - restartPos) * repetition)
+        {
+            transform.position = startPos;
+        }
+    }
+}

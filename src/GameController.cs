@@ -28,7 +28,7 @@ public class GameController : MonoBehaviour
         // For 75.4 seconds left, minutes is 1 and seconds 15.4, shown as "01:15".
         float seconds = time % 60f;
 
-        timeText.text = ToString(minutes) + ":" + ToString(System.Convert.ToInt32(seconds));
+        timeText.text = ToString(minutes) + ":" + ToString((int)seconds);
         // Winning removes the box stop and shows the winner object.
         if (boxesCount >= winCount)
         {

@@ -43,7 +43,7 @@ public class GameTests
     [Fact]
     public void MenuStartsTheGameAndQuits()
     {
-        Scenes.Register();
+        Restart();
         SceneManager.LoadScene("MenuScene");
         Program.Play("s");
         Assert.Equal("MainScene", Scene);

@@ -1,12 +1,12 @@
 // The start: plays the host's part. It builds the scenes in code, runs frames, turns typed lines
 // into input and prints the screen as a line of text.
 using System;
-using Object = UnityEngine.Object;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 /// <summary>The scenes, built in the plainest layout that lets every script do its job.</summary>
 public static class Scenes
@@ -112,13 +112,13 @@ public static class Program
     /// <summary>Turns one typed line into input, runs half a second and prints the screen.</summary>
     public static string Play(string line)
     {
-        if (SceneName != "MainScene" && menuKeys.TryGetValue(line, out var button))
-            GameObject.Find("GameManager").SendMessage(button);
-        else if (SceneName == "MainScene")
+        if (SceneName == "MainScene")
         {
             Input.axes["Horizontal"] = line == "l" ? -1 : line == "r" ? 1 : 0;
             if (line == "c") GameObject.Find("Exit")?.SendMessage("OnMouseDown");
         }
+        else if (menuKeys.TryGetValue(line, out var button))
+            GameObject.Find("GameManager").SendMessage(button);
         Frames(25);
         return Screen();
     }

@@ -43,7 +43,7 @@ namespace UnityEngine
             copies[original] = copy;
             foreach (var component in original.components)
                 copies[component] = copy.AddComponent(component.GetType());
-            foreach (var child in original.transform.children.ToList())
+            foreach (var child in original.transform.children)
                 Copy(child.gameObject, copy.transform, copies);
             return copy;
         }

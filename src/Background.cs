@@ -19,9 +19,8 @@ public class Background : MonoBehaviour
         Vector3 down = new Vector3(0, -1, 0);
         transform.Translate(down * speedMovement * Time.deltaTime);
 
-        // Wraps back to the start once it has moved past the collider height scaled by repetition;
-        // the scaling applies to the whole difference, so the start y matters.
-        if (transform.position.y  < (startPos.y - restartPos) * repetition)
+        // Wraps back to the start once it has moved past the collider height scaled by repetition.
+        if (transform.position.y  < startPos.y - restartPos * repetition)
         {
             transform.position = startPos;
         }

@@ -161,6 +161,13 @@ public class GameTests
         Assert.Equal(-0.44f, road.position.y, 3);
         FramesUntil(() => road.position.y > -0.1f);
         Assert.Equal(0, road.position.y);
+
+        road.position = new Vector3(0, 2, 0);
+        road.gameObject.SendMessage("Start");
+        Program.Frames(10);
+        Assert.Equal(1.6f, road.position.y, 3);
+        FramesUntil(() => road.position.y > 1.9f);
+        Assert.Equal(2, road.position.y);
     }
 
     [Fact]

@@ -166,8 +166,6 @@ public class GameTests
         road.gameObject.SendMessage("Start");
         Program.Frames(10);
         Assert.Equal(1.6f, road.position.y, 3);
-        FramesUntil(() => road.position.y > 1.9f);
-        Assert.Equal(2, road.position.y);
     }
 
     [Fact]

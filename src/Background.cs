@@ -16,8 +16,7 @@ public class Background : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 down = new Vector3(0, -1, 0);
-        transform.Translate(down * speedMovement * Time.deltaTime);
+        transform.Translate(Vector3.down * speedMovement * Time.deltaTime);
 
         // Wraps back to the start once it has moved past the collider height scaled by repetition.
         if (transform.position.y  < startPos.y - restartPos * repetition)

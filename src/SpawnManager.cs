@@ -49,7 +49,7 @@ public class SpawnManager : MonoBehaviour
     private Vector3 RandomPositionBoxes()
     {
         // Box stops appear only at the road edges, left or right.
-        float[] boxesXPos = { -5.5f, 5.5f };
+        float[] boxesXPos = { -limitScene, limitScene };
         // Integer Range excludes the upper bound, giving index 0 or 1.
         int index = UnityEngine.Random.Range(0, boxesXPos.Length);
 

@@ -5,12 +5,12 @@ public class Background : MonoBehaviour
     public float speedMovement = 2f;
     public float repetition = 5f;
     private Vector3 startPos;
-    private float restartPos;
+    private float colliderHeight;
     // Start is called before the first frame update
     void Start()
     {
         startPos = transform.position;
-        restartPos = GetComponent<BoxCollider2D>().size.y;
+        colliderHeight = GetComponent<BoxCollider2D>().size.y;
     }
 
     // Update is called once per frame
@@ -19,7 +19,7 @@ public class Background : MonoBehaviour
         transform.Translate(Vector3.down * speedMovement * Time.deltaTime);
 
         // Wraps back to the start once it has moved past the collider height scaled by repetition.
-        if (transform.position.y  < startPos.y - restartPos * repetition)
+        if (transform.position.y  < startPos.y - colliderHeight * repetition)
         {
             transform.position = startPos;
         }
